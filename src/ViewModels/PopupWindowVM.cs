@@ -133,24 +133,27 @@ namespace cidianreader.ViewModels
             get
             {
                 // OpenSubKey returns null if the Run key is absent, and GetValue would then throw.
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(StartupRegPath, false);
-                var value = key.GetValue(RegKeyName);
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(StartupRegPath, false))
+                {
+                    var value = key.GetValue(RegKeyName);
 
-                // Only the presence of the value is checked, not whether it points at this
-                // executable.
-                return value != null;
+                    // Only the presence of the value is checked, not whether it points at this
+                    // executable.
+                    return value != null;
+                }
             }
             set
             {
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(StartupRegPath, true);
-
-                if (value)
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(StartupRegPath, true))
                 {
-                    // Stores the path of the running assembly, so moving the program leaves a
-                    // stale startup entry.
-                    key.SetValue(RegKeyName, Assembly.GetExecutingAssembly().Location);
+                    if (value)
+                    {
+                        // Stores the path of the running assembly, so moving the program leaves a
+                        // stale startup entry.
+                        key.SetValue(RegKeyName, Assembly.GetExecutingAssembly().Location);
+                    }
+                    else key.DeleteValue(RegKeyName, false);
                 }
-                else key.DeleteValue(RegKeyName, false);
 
                 this.NotifyPropertyChanged(() => IsStartAutomatically);
             }
