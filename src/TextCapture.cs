@@ -60,7 +60,7 @@ namespace cidianreader
             {
                 System.Drawing.Point cursorLocation = System.Windows.Forms.Cursor.Position;
                 _currentElement = AutomationElement.FromPoint(
-                    new Point((double)cursorLocation.X, (double)cursorLocation.Y));
+                    new Point(cursorLocation.X, cursorLocation.Y));
 
                 // If we are hovering over nothing or over our own process
                 // no need to continue
@@ -75,16 +75,16 @@ namespace cidianreader
                 if (!_currentElement.TryGetCurrentPattern(ValuePattern.Pattern, out pattern))
                     OnCapturedText(_currentElement.Current.Name, cursorLocation);
 
-                ValuePattern vp2 = pattern as ValuePattern;
-                if (vp2 != null)
+                ValuePattern valuePattern = pattern as ValuePattern;
+                if (valuePattern != null)
                 {
-                    string text2 = vp2.Current.Value.Trim();
+                    string text = valuePattern.Current.Value.Trim();
                     // Text that parses as a URI, which includes most plain relative strings, falls
                     // back to the element Name.
-                    if (Uri.IsWellFormedUriString(text2, UriKind.RelativeOrAbsolute))
+                    if (Uri.IsWellFormedUriString(text, UriKind.RelativeOrAbsolute))
                         OnCapturedText(_currentElement.Current.Name, cursorLocation);
                     else                    
-                        OnCapturedText(text2, cursorLocation);
+                        OnCapturedText(text, cursorLocation);
                 }
                 
             }
