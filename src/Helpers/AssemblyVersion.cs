@@ -26,9 +26,7 @@ namespace cidianreader.Helpers
             if (version == null)
                 return string.Empty;
 
-            string build = string.Format("Build {0}", version);
-
-            return build;
+            return string.Format("Build {0}", version);
         }
 
         public static DateTime? GetBuildDate()
@@ -45,11 +43,11 @@ namespace cidianreader.Helpers
         private static Version GetAssemblyVersion()
         {
             // Uses the assembly of the running Application type, not this helper's own assembly.
-            AssemblyName oName = new AssemblyName(Application.Current.GetType().Assembly.FullName);
-            if (oName == null)
+            AssemblyName assemblyName = new AssemblyName(Application.Current.GetType().Assembly.FullName);
+            if (assemblyName == null)
                 return null;
 
-            return oName.Version;
+            return assemblyName.Version;
         }
     }
 }
