@@ -46,7 +46,7 @@ namespace cidianreader.ViewModels
                 Checked = this.IsStartAutomatically
             };
 
-            // Create notificiation icon
+            // Create notification icon
             _notifyIcon = new System.Windows.Forms.NotifyIcon
             {
                 Visible = true,
@@ -71,7 +71,7 @@ namespace cidianreader.ViewModels
             entityString.Provider = "System.Data.SQLite";
 
             // Set the provider-specific connection string.
-            string path = AppDomain.CurrentDomain.BaseDirectory.ToString();
+            string path = AppDomain.CurrentDomain.BaseDirectory;
             // BaseDirectory ends with a separator, so the file name is appended directly, e.g.
             // "C:\app\" gives "C:\app\cidianreader.db".
             entityString.ProviderConnectionString = String.Format("data source={0}cidianreader.db", path);
