@@ -13,7 +13,7 @@ namespace cidianreader.Helpers
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return !(value == null) ^ !(parameter == null) ? Visibility.Visible : Visibility.Collapsed;
+            return (value != null) ^ (parameter != null) ? Visibility.Visible : Visibility.Collapsed;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
